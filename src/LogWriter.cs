@@ -43,9 +43,9 @@ namespace DHT
         public void WriteLogFileSysError(string strMessage)
         {
             // Each day gets its own system error log file, named by the yyMMdd date. For example,
-            // 250110 produces SysEr-250110.log. The folder under the startup path has to exist
-            // already, because nothing here creates it.
+            // 250110 produces SysEr-250110.log. The folder under the startup path is created if missing.
             string folderPath = System.Windows.Forms.Application.StartupPath + @"\Log\SystemErrorLOG\";
+            System.IO.Directory.CreateDirectory(folderPath);
             string filePath = folderPath + @"\SysEr-" + System.DateTime.Now.ToString("yyMMdd") + ".log";
 
             // The file is written in UTF-16 (Encoding.Unicode), so a reader must open it with that
@@ -61,8 +61,8 @@ namespace DHT
         public void WriteLogFileAppError(string strMessage)
         {
             // Application errors get their own daily file, AppEr-yyMMdd.log, in a separate folder.
-            // That folder must also exist before the first write.
             string folderPath = System.Windows.Forms.Application.StartupPath + @"\Log\AppErrorLOG\";
+            System.IO.Directory.CreateDirectory(folderPath);
             string filePath = folderPath + @"\AppEr-" + System.DateTime.Now.ToString("yyMMdd") + ".log";
 
             WriteLogFile(filePath, System.Text.Encoding.Unicode.CodePage, strMessage);

@@ -1,0 +1,25 @@
+-- 速報オッズ(単複枠)テーブル
+CREATE TABLE T_速報オッズ単複 (
+    データ作成年月日 TEXT,
+    データ区分 TEXT,
+    開催年 INTEGER,
+    開催月日 INTEGER,
+    競馬場コード TEXT,
+    開催回 INTEGER,
+    開催日目 INTEGER,
+    レース番号 INTEGER,
+    馬番 INTEGER,
+    発表月日時分 TEXT,
+    登録頭数 TEXT,
+    出走頭数 TEXT,
+    発売フラグ_単勝 TEXT,
+    単勝オッズ TEXT,
+    単勝人気順 TEXT,
+    単勝票数合計 TEXT,
+    発売フラグ_複勝 TEXT,
+    複勝着払キー TEXT,
+    複勝最低オッズ TEXT,
+    複勝最高オッズ TEXT,
+    複勝人気順 TEXT,
+    複勝票数合計 TEXT
+);
