@@ -51,7 +51,7 @@ namespace DHT.Tests
                 sbTan.AppendFormat("{0:00}{1:0000}{2:00}", h[0], h[1], h[2]);
                 sbFuku.AppendFormat("{0:00}{1:0000}{2:0000}{3:00}", h[0], h[3], h[4], h[2]);
             }
-            return strType + strKubun + "20250110" + "20250110060106" + strRaceNo + strHappyo + "1615" + "7731"
+            return strType + strKubun + "20250110" + conStrKey + strRaceNo + strHappyo + "1615" + "7731"
                 + sbTan.ToString().PadRight(224) + sbFuku.ToString().PadRight(336) + new string('0', 324)
                 + "00000012345" + "00000067890" + "00000011111";
         }
