@@ -223,7 +223,7 @@ namespace DHT
                     // shown together with the open error code.
                     strEndCode = "JVRTOpenエラー。RC=" + returnCode.ToString() + "\r\n";
                     // JVLinkを閉じる
-                    strEndCode += JV_RaceTimeLsitClosing();
+                    strEndCode += JV_RaceTimeListClosing();
                     // コンソールに表示
                     RTDData.AppendText(strEndCode);
 
@@ -243,8 +243,8 @@ namespace DHT
 
                 // Reading has to finish before JVClose, because closing ends the real-time
                 // session. The close result is kept but never displayed on this path.
-                JV_RaceTimeLsitReading();
-                strEndCode = JV_RaceTimeLsitClosing();
+                JV_RaceTimeListReading();
+                strEndCode = JV_RaceTimeListClosing();
                 return true;
             }
             catch (Exception e)
@@ -255,7 +255,7 @@ namespace DHT
 
         }
 
-        private void JV_RaceTimeLsitReading()
+        private void JV_RaceTimeListReading()
         {
             // JVLink用の引数
             // データバッファ
@@ -375,7 +375,7 @@ namespace DHT
         /// リアルタイムデータストアを終了する
         /// </summary>
         /// <returns>終了結果の文字列</returns>
-        private string JV_RaceTimeLsitClosing()
+        private string JV_RaceTimeListClosing()
         {
             int returnCode;
             returnCode = _axJVLink.JVClose();
