@@ -402,7 +402,7 @@ namespace DHT
             // 処理中に異常を見つけた場合はTrueをセット
             bool blnRetTemp = false;
             // 発表月+発表日+発表時+発表分
-            string strHappyoMoth = RACE_O1.HappyoTime.Month + RACE_O1.HappyoTime.Day + RACE_O1.HappyoTime.Hour + RACE_O1.HappyoTime.Minute;
+            string strHappyoTime = RACE_O1.HappyoTime.Month + RACE_O1.HappyoTime.Day + RACE_O1.HappyoTime.Hour + RACE_O1.HappyoTime.Minute;
             // 検索条件
             int iKaisaiNen = int.Parse(KaisaiNen);
             // These parses run outside the try, so non-numeric key fields throw to the caller
@@ -427,7 +427,7 @@ namespace DHT
                 odpCmd.Parameters.AddWithValue("@開催回", iRaceKai);
                 odpCmd.Parameters.AddWithValue("@開催日目", iRaceHiMe);
                 odpCmd.Parameters.AddWithValue("@レース番号", iRaceNo);
-                odpCmd.Parameters.AddWithValue("@発表月日時分", (object)strHappyoMoth ?? DBNull.Value);
+                odpCmd.Parameters.AddWithValue("@発表月日時分", strHappyoTime);
 
                 // Open
                 Connection.Open();
@@ -454,7 +454,7 @@ namespace DHT
                 if (Rows.Length > 0)
                 {
                     int cnt = Rows.Length;
-                    RTDData.AppendText("\r\nレース番号=[" + RACE_O1.id.RaceNum + "]発表月日時分=[" + strHappyoMoth.Substring(0, 2) + "月" + strHappyoMoth.Substring(2, 2) + "日" + strHappyoMoth.Substring(4, 2) + "時" + strHappyoMoth.Substring(6, 2) + "分]データ" + cnt + "件は既に取得済み");
+                    RTDData.AppendText("\r\nレース番号=[" + RACE_O1.id.RaceNum + "]発表月日時分=[" + strHappyoTime.Substring(0, 2) + "月" + strHappyoTime.Substring(2, 2) + "日" + strHappyoTime.Substring(4, 2) + "時" + strHappyoTime.Substring(6, 2) + "分]データ" + cnt + "件は既に取得済み");
                     RTDData.ScrollToCaret();
                 }
                 else
@@ -496,7 +496,7 @@ namespace DHT
                             }
 
                             // 発表月日時分
-                            dtRow["発表月日時分"] = strHappyoMoth;
+                            dtRow["発表月日時分"] = strHappyoTime;
                             // 登録頭数
                             if (!string.IsNullOrEmpty(RACE_O1.TorokuTosu))
                             {
@@ -548,7 +548,7 @@ namespace DHT
                     oraAdp.Update(dst, "T_速報オッズ単複");
                     // Here k is the number of rows added: the index where the loop stopped, or 27
                     // if no blank entry was met.
-                    RTDData.AppendText("\r\nレース番号=[" + RACE_O1.id.RaceNum + "]発表月日時分=[" + strHappyoMoth.Substring(0, 2) + "月" + strHappyoMoth.Substring(2, 2) + "日" + strHappyoMoth.Substring(4, 2) + "時" + strHappyoMoth.Substring(6, 2) + "分]更新完了。" + k + "件のレコードを追加");
+                    RTDData.AppendText("\r\nレース番号=[" + RACE_O1.id.RaceNum + "]発表月日時分=[" + strHappyoTime.Substring(0, 2) + "月" + strHappyoTime.Substring(2, 2) + "日" + strHappyoTime.Substring(4, 2) + "時" + strHappyoTime.Substring(6, 2) + "分]更新完了。" + k + "件のレコードを追加");
                     RTDData.ScrollToCaret();
                 }
             }
