@@ -447,14 +447,12 @@ namespace DHT
                 int k = 0;
 
                 // 更新日を取得
-                string dtmIsBlock = string.Empty;
-                dtmIsBlock = RACE_O1.head.MakeDate.Year + RACE_O1.head.MakeDate.Month + RACE_O1.head.MakeDate.Day;
+                string strMakeDate = RACE_O1.head.MakeDate.Year + RACE_O1.head.MakeDate.Month + RACE_O1.head.MakeDate.Day;
 
                 // 既に更新済みか？
                 if (Rows.Length > 0)
                 {
-                    int cnt = Rows.Length;
-                    RTDData.AppendText("\r\nレース番号=[" + RACE_O1.id.RaceNum + "]発表月日時分=[" + strHappyoTime.Substring(0, 2) + "月" + strHappyoTime.Substring(2, 2) + "日" + strHappyoTime.Substring(4, 2) + "時" + strHappyoTime.Substring(6, 2) + "分]データ" + cnt + "件は既に取得済み");
+                    RTDData.AppendText("\r\nレース番号=[" + RACE_O1.id.RaceNum + "]発表月日時分=[" + strHappyoTime.Substring(0, 2) + "月" + strHappyoTime.Substring(2, 2) + "日" + strHappyoTime.Substring(4, 2) + "時" + strHappyoTime.Substring(6, 2) + "分]データ" + Rows.Length + "件は既に取得済み");
                     RTDData.ScrollToCaret();
                 }
                 else
@@ -474,7 +472,7 @@ namespace DHT
                             }
 
                             // データ作成年月日
-                            dtRow["データ作成年月日"] = dtmIsBlock;
+                            dtRow["データ作成年月日"] = strMakeDate;
                             // データ区分
                             dtRow["データ区分"] = RACE_O1.head.DataKubun;
                             // 開催年
