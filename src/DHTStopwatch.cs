@@ -62,7 +62,7 @@ namespace DHT
             {
                 // Raw ticks divided by ticks per second gives elapsed seconds as a fraction. For
                 // example, 5,000,000 ticks at a frequency of 10,000,000 gives 0.5 seconds.
-                return (double)_sw.ElapsedTicks / (double)Stopwatch.Frequency;
+                return (double)_sw.ElapsedTicks / Stopwatch.Frequency;
             }
         }
 
