@@ -35,20 +35,20 @@ namespace DHT
         public string JVClosing()
         {
             // 終了コードを格納
-            long l = 0;
+            long lReturnCode = 0;
 
             if (_axJVLink != null)
             {
                 // The result is reported as text only. When the return is 0, "0" is appended to
                 // the success message.
-                l = _axJVLink.JVClose();                
-                if (l != 0)
+                lReturnCode = _axJVLink.JVClose();                
+                if (lReturnCode != 0)
                 {
-                    return "JVCloseエラー:" + l.ToString();
+                    return "JVCloseエラー:" + lReturnCode.ToString();
                 }
                 else
                 {
-                    return "正常終了しました" + l.ToString();
+                    return "正常終了しました" + lReturnCode.ToString();
                 }
             }
             else
